@@ -535,8 +535,8 @@ public class RewardManager {
 	
 	/// <summary>
 	/// Splits an id into a text prefix and its trailing number. "level12" gives prefix "level", 12;
-	/// "bonus" gives "bonus", 0; an id that is all digits except its first character, or null or
-	/// empty, gives a null prefix.
+	/// "bonus" gives "bonus", 0; "a5" gives "a", 5; an id that is all digits, or null or empty,
+	/// gives a null prefix.
 	/// </summary>
 	public static void GetRewardPrefixAndParamater(string id, out string prefix, out int parameter) {
 		
@@ -558,7 +558,7 @@ public class RewardManager {
 				prefix = id;
 				parameter = 0;
 			}
-			else if( i == 0 ) {
+			else if( i < 0 ) {
 				prefix = null;
 				parameter = 0;
 			}

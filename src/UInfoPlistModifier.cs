@@ -131,7 +131,9 @@ public class UInfoPlistModifier
         // Tag comes from the enum name, e.g. String gives "string" and Dict gives "dict".
         string tagValue = type.ToString().ToLower();
 
-        XmlNode nodeKey = XmlDataHelper.SetNodeValue(_doc, _rootDict, "key", key );
+        // A new key element and a new value element are appended at the end of the dict.
+        XmlNode nodeKey = _rootDict.AppendChild(_doc.CreateElement("key"));
+        nodeKey.InnerText = key;
 
         if (type == ValueType.Boolean)
         {
@@ -145,7 +147,8 @@ public class UInfoPlistModifier
             value = string.Empty;
         }
         
-        XmlNode newValueNode = XmlDataHelper.SetNodeValue(_doc, _rootDict, tagValue, value );
+        XmlNode newValueNode = _rootDict.AppendChild(_doc.CreateElement(tagValue));
+        newValueNode.InnerText = value;
         _keys.Add(key, nodeKey);
         _values.Add(key, newValueNode);
     }

@@ -61,7 +61,12 @@ public class UPlist
 
     private void InitInfo()
     {
-
+        // The plist element holds one root value, a dict in an Info.plist.
+        XmlNode node = _doc.SelectSingleNode(KEY_PLIST + "/*");
+        if (node != null)
+        {
+            rootValue = node.Name == "dict" ? new PlistDict(node) : new PlistValue(node);
+        }
     }
   
     #region static function
@@ -129,7 +134,7 @@ public class UPlist
                 if (key != null && value != null)
                 {
                     PlistDictChild child = new PlistDictChild(key, value);
-                    
+                    dict[child.Key] = child;
                 }
                 
             }
@@ -199,8 +204,8 @@ public class UPlist
         /// </summary>
         private void ParseType()
         {
-            // Lowercased, so matching ignores case. Names such as "integer", "real" or "date" hit
-            // the default branch and keep valueType at Unknow.
+            // Lowercased, so matching ignores case. Names such as "integer" or "real" hit the
+            // default branch and keep valueType at Unknow.
             string valueName = _node.Name.ToLower();
             switch (valueName)
             { 
@@ -219,6 +224,9 @@ public class UPlist
                     break;
                 case "data":
                     valueType = ValueType.Data;
+                    break;
+                case "date":
+                    valueType = ValueType.Date;
                     break;
                 default:
                     break;

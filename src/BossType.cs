@@ -1,0 +1,8 @@
+public enum BossType
+{
+	None,
+	Smoke,
+	Iron,
+	Time,
+	General
+}

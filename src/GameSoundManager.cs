@@ -1,0 +1,6 @@
+/// <summary>
+/// The game scene's sound manager.
+/// </summary>
+public class GameSoundManager : SoundManager
+{
+}

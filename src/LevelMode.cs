@@ -1,0 +1,5 @@
+public enum LevelMode
+{
+	Casual,
+	Competitive
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MapMenu : MonoBehaviour
+{
+	public enum ShowReason
+	{
+		None,
+		LevelComplete,
+		LevelFailed
+	}
+}
