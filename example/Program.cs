@@ -40,6 +40,7 @@ static class Program
 		boss.Init(new LevelBossData(BossType.Iron, 1, 100f, 100f), controller, lifeBar);
 		Console.WriteLine("== The boss: " + Boss.GetLocalizedName(BossType.Iron) + ". " + Boss.GetLocalizedInfo(BossType.Iron));
 		EventManager.GameStart();
+		Console.WriteLine("   GameStart: hit points " + boss.hitPoint + ", stage " + boss.bossState + ", life bar " + lifeBar.fill.ToString("0.00"));
 		foreach (float damage in new[] { 20f, 20f, 20f, 25f })
 		{
 			boss.Hit(damage, 1f);

@@ -1,5 +1,5 @@
 // Stand-in for the HOTween tween library (namespace Holoville.HOTween): the calls EnergyButton makes.
-// Tweens move a target's property on the engine's frames, by Time.deltaTime, from a component on an
+// Tweens move a target's Color property, channel by channel, on the engine's frames, by Time.deltaTime, from a component on an
 // object of their own.
 using System.Collections.Generic;
 using System.Reflection;
@@ -78,7 +78,8 @@ namespace Holoville.HOTween
 			public float elapsed;
 			public bool started;
 			public bool killed;
-			public object startValue;
+			public PropertyInfo property;
+			public Color startValue;
 		}
 
 		/// <summary>
@@ -140,12 +141,13 @@ namespace Holoville.HOTween
 					tween.started = true;
 					if (p.onStart != null)
 						p.onStart(new TweenEvent(p.onStartParms));
-					tween.startValue = GetMember(tween.target, p.property);
+					tween.property = tween.target.GetType().GetProperty(p.property);
+					tween.startValue = (Color)tween.property.GetValue(tween.target);
 				}
 				if (tween.killed)
 					continue;
 				float t = tween.duration > 0f ? Mathf.Clamp01((tween.elapsed - p.delay) / tween.duration) : 1f;
-				SetMember(tween.target, p.property, Lerp(tween.startValue, p.endValue, t));
+				tween.property.SetValue(tween.target, Lerp(tween.startValue, (Color)p.endValue, t));
 				if (t < 1f)
 					continue;
 				tweens.Remove(tween);
@@ -156,31 +158,9 @@ namespace Holoville.HOTween
 			}
 		}
 
-		static object Lerp(object from, object to, float t)
+		static Color Lerp(Color a, Color b, float t)
 		{
-			if (from is Color)
-			{
-				Color a = (Color)from;
-				Color b = (Color)to;
-				return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-			}
-			float f = (float)from;
-			return f + ((float)to - f) * t;
-		}
-
-		static object GetMember(object target, string name)
-		{
-			PropertyInfo property = target.GetType().GetProperty(name);
-			return property != null ? property.GetValue(target) : target.GetType().GetField(name).GetValue(target);
-		}
-
-		static void SetMember(object target, string name, object value)
-		{
-			PropertyInfo property = target.GetType().GetProperty(name);
-			if (property != null)
-				property.SetValue(target, value);
-			else
-				target.GetType().GetField(name).SetValue(target, value);
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 	}
 }

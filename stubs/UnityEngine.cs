@@ -270,7 +270,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Color color = Color.white;
+		public Color color { get; set; } = Color.white;
 	}
 
 	public class Renderer : Component

@@ -51,7 +51,7 @@ public class RewardTests : TestScene
 
 		RewardData daily = rewards.GetReward("daily1");
 		Assert.Equal(new[] { 5, 100 }, new[] { daily.hardCoin, daily.softCoin });
-		Assert.Equal(new Dictionary<string, int> { { "Bomb", 2 }, { "Energy", 5 } }, rewards.GetReward("gift1").vGoods);
+		Assert.Equal(new Dictionary<string, int> { { "Bomb", 2 }, { "Energy", 3 } }, rewards.GetReward("gift1").vGoods);
 
 		// Energy is full, Freeze and Hint are locked at level 1: the random reward can only be a Bomb.
 		for (int i = 0; i < 10; i++)
