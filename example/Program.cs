@@ -56,7 +56,7 @@ static class Program
 
 	static void ShowEnergy(string title)
 	{
-		GameObject[] bars = Engine.objects.Where(o => o.transform.parent == button.transform && o.GetComponent<Renderer>() != null).ToArray();
+		GameObject[] bars = SceneBuilder.EnergyBars(button);
 		Console.WriteLine("== " + title);
 		Console.WriteLine("   energy " + DataManager.Instance.energyItem.count + " bars: badge " + button.badgeLabel.text + ", lit bars " + bars.Count(b => b.activeSelf) + " of " + bars.Length);
 	}

@@ -1,5 +1,6 @@
 // Builds the game scene's objects as a scene file would: public fields set on an inactive object,
 // then the object activated, so Awake finds them. The example and the tests share it.
+using System.Linq;
 using TMPro;
 using UnityEngine;
 
@@ -58,6 +59,14 @@ public static class SceneBuilder
 		button.energyLoseCountPrefab = loseCountPrefab;
 		go.SetActive(true);
 		return button;
+	}
+
+	/// <summary>
+	/// The energy button's bars, in the order it made them.
+	/// </summary>
+	public static GameObject[] EnergyBars(EnergyButton button)
+	{
+		return Engine.objects.Where(o => o.transform.parent == button.transform && o.GetComponent<Renderer>() != null).ToArray();
 	}
 
 	/// <summary>

@@ -17,14 +17,9 @@ public class EnergyButtonTests : TestScene
 		return SceneBuilder.CreateEnergyButton();
 	}
 
-	static GameObject[] Bars(EnergyButton button)
-	{
-		return Engine.objects.Where(o => o.transform.parent == button.transform && o.GetComponent<Renderer>() != null).ToArray();
-	}
-
 	static bool[] Lit(EnergyButton button)
 	{
-		return Bars(button).Select(b => b.activeSelf).ToArray();
+		return SceneBuilder.EnergyBars(button).Select(b => b.activeSelf).ToArray();
 	}
 
 	[Fact]
@@ -33,7 +28,7 @@ public class EnergyButtonTests : TestScene
 		EnergyButton button = CreateButton(22);
 		Assert.Equal("4", button.badgeLabel.text);
 		Assert.Equal(new[] { true, true, false, false, false }, Lit(button));
-		BuildCircleMesh third = Bars(button)[2].GetComponent<BuildCircleMesh>();
+		BuildCircleMesh third = SceneBuilder.EnergyBars(button)[2].GetComponent<BuildCircleMesh>();
 		Assert.Equal(new[] { 144f, 210f }, new[] { third.startAngle, third.endAngle });
 
 		data.CostEnterGame();
@@ -45,7 +40,7 @@ public class EnergyButtonTests : TestScene
 
 		SceneBuilder.Run(1f);
 		Assert.Equal(new[] { true, true, false, false, false }, Lit(button));
-		Material material = Bars(button)[1].GetComponent<Renderer>().material;
+		Material material = SceneBuilder.EnergyBars(button)[1].GetComponent<Renderer>().material;
 		Assert.Equal(1f, material.color.a);
 		Assert.Equal(0.91f, material.color.r, 3);
 	}
@@ -60,7 +55,7 @@ public class EnergyButtonTests : TestScene
 		SceneBuilder.Run(0.4f);
 		data.ChangeInGameItemCount(data.energyItem, 13, false);
 		data.ChangeInGameItemCount(data.energyItem, 11, false);
-		Material fading = Bars(button)[3].GetComponent<Renderer>().material;
+		Material fading = SceneBuilder.EnergyBars(button)[3].GetComponent<Renderer>().material;
 		Assert.True(fading.color.a < 1f && fading.color.a > 0f);
 		Assert.Equal(new[] { true, true, true, true, false }, Lit(button));
 
