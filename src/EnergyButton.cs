@@ -198,7 +198,14 @@ public class EnergyButton : GameBoardButton
 
 	private void ShowMajorWinAnim(int newMajor, int newMinor)
 	{
-		ShowMinorFillAnim(newMinor, minor, 0.3f);
+		if (newMinor < minor)
+		{
+			ShowMinorLostAnim(newMinor, minor);
+		}
+		else
+		{
+			ShowMinorFillAnim(newMinor, minor, 0.3f);
+		}
 		animator.SetTrigger("Win");
 		majorValueForAnim = newMajor;
         

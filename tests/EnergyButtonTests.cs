@@ -69,6 +69,22 @@ public class EnergyButtonTests : TestScene
 	}
 
 	[Fact]
+	public void AGainIntoANewEnergyFadesTheOldBarsAndLaterChangesFollow()
+	{
+		EnergyButton button = CreateButton(24);
+
+		data.ChangeInGameItemCount(data.energyItem, 25, false);
+		SceneBuilder.Run(2f);
+		Assert.Equal("5", button.badgeLabel.text);
+		Assert.Equal(new[] { false, false, false, false, false }, Lit(button));
+
+		data.ChangeInGameItemCount(data.energyItem, 28, false);
+		SceneBuilder.Run(1f);
+		Assert.Equal("5", button.badgeLabel.text);
+		Assert.Equal(new[] { true, true, true, false, false }, Lit(button));
+	}
+
+	[Fact]
 	public void ATapOpensTheEnergyPopupUnlessEnergyIsInfinite()
 	{
 		EnergyButton button = CreateButton(25);
