@@ -257,9 +257,9 @@ public class GamePackageInfo
 
     public void SaveDoc()
     {
-        // After defaults, doc and rootNode are null, so a fresh document with one Info root is
-        // built. A loaded document is updated in place.
-        if (doc == null)
+        // After defaults rootNode is null, so a fresh document with one Info root is built, also
+        // in place of a loaded one that has no Info root. A loaded Info document is updated in place.
+        if (doc == null || rootNode == null)
         {
             doc = new XmlDocument();
 

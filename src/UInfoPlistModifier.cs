@@ -103,9 +103,9 @@ public class UInfoPlistModifier
         XmlNode nodeValue = GetValueNode(key);
         if (nodeKey != null)
         {
-            // Plist booleans are empty true/false elements, so the tag itself must change. The
-            // remove and re-add moves the pair to the end of the dict.
-            if (type == ValueType.Boolean)
+            // Plist booleans are empty true/false elements, so the tag itself must change, to or
+            // from a boolean. The remove and re-add moves the pair to the end of the dict.
+            if (type == ValueType.Boolean || nodeValue.Name == "true" || nodeValue.Name == "false")
             {
                 RemoveValue(key);
                 AddValue(key, value, type);
