@@ -85,8 +85,8 @@ public class NewScoreKeeper
         starScores[0] = baseScore;
 		// The third star is 2.2 times the base and the second is 0.77 of that, so thresholds stay
 		// ascending. A base of 15500 gives about 15500, 26257 and 34100.
-		starScores[2] = (int)((float)starScores[0] * 2.2f);
-		starScores[1] = (int)((float)starScores[2] * 0.77f);
+		starScores[2] = (int)(starScores[0] * 2.2f);
+		starScores[1] = (int)(starScores[2] * 0.77f);
 		current=this;
 		
 		onScoreUpdateFunc = onScoreUpdate;

@@ -422,7 +422,7 @@ public class RewardManager {
 				}
 				else if( DataManager.isEnumHas( key, typeof( EnergyPack ) ) ) {
 					// Energy packs are granted by count without the positive check boosters get.
-					dataManager.GetEngeryPack( (EnergyPack) (int) DataManager.StringToEnum( key, typeof( EnergyPack ) ), count );
+					dataManager.GetEngeryPack( (EnergyPack) DataManager.StringToEnum( key, typeof( EnergyPack ) ), count );
 				}
 			}
 		}

@@ -44,7 +44,7 @@ public class StoreOfferManager {
 	public StoreOfferPack GetOfferPack(string id) {
 		
 		if( _offerPacks != null ) {
-			foreach(StoreOfferPack offer in _offerPacks as StoreOfferPack[]) {
+			foreach(StoreOfferPack offer in _offerPacks) {
 				if( offer.id == id ) {
 					return offer;
 				}
