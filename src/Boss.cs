@@ -98,9 +98,7 @@ public class Boss : MonoBehaviour
 
 	protected virtual void SetSettings(BossData.BossSettings bossSettings)
 	{
-		float[] timeSetting = null;
-
-		timeSetting = bossSettings.actionTimeMax;
+		float[] timeSetting = bossSettings.actionTimeMax;
 		// Length must exceed 3 so that stages 0 to 3 can be indexed. Valid arrays are copied.
 		if (timeSetting != null && timeSetting.Length > _maxBossState)
 			actionTimeMax = Utils.CopyArray(ref timeSetting);

@@ -66,9 +66,7 @@ public class GamePackageInfo
     {
         get
         {
-            string targetName = "ios";
-            targetName = "android";
-            return targetName;
+            return "android";
             
         }
     }

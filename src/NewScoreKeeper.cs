@@ -69,9 +69,7 @@ public class NewScoreKeeper
                 baseScore = (int)((maxSliceScore * sliceQuantum * multiplier + 3000)*mainScoreMultiplier);
             }
             else{
-                float tmpScore=((maxSliceScore * sliceQuantum + 3000)*(float)difficultyModifier);
-                float tmpScore2=tmpScore*mainScoreMultiplier;
-                baseScore=(int)tmpScore2;
+                baseScore=(int)((maxSliceScore * sliceQuantum + 3000)*(float)difficultyModifier*mainScoreMultiplier);
             }
 		}
 		else

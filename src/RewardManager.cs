@@ -481,9 +481,7 @@ public class RewardManager {
 	
 	private RewardData GetRawRewardData(string rewardId) {
 		
-		RewardData rewardData = FindRawRewardData(rewardId);
-		
-		return rewardData;
+		return FindRawRewardData(rewardId);
 	}
 	
 	private RewardData FindRawRewardData(string id) {
